@@ -1,0 +1,11 @@
+using System;
+
+namespace GameCommon
+{
+    [Serializable]
+    public class StringFloatInspectorPair
+    {
+        public string key;
+        public float value;
+    }
+}

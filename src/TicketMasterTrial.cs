@@ -1,0 +1,7 @@
+/// <summary>
+/// One ticket check of the ticket-checking level.
+/// </summary>
+public class TicketMasterTrial
+{
+    public enum Position { TOP, BOTTOM }
+}
