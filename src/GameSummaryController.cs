@@ -206,6 +206,7 @@ public class GameSummaryController : MonoBehaviour
         doSurvey = !string.IsNullOrEmpty(SessionInfo.instance.surveyUrl);
         if (doSurvey)
         {
+            surveyContinueButtonPressed = false;
             SurveyDialog.SetActive(true);
             SurveyDialog.GetComponent<CanvasGroup>().alpha = 0f;
             foreach (float t in LerpUtils.LerpOverTime(surveyDialogFadeTime))
@@ -214,7 +215,6 @@ public class GameSummaryController : MonoBehaviour
                 yield return new WaitForFixedUpdate();
             }
 
-            surveyContinueButtonPressed = false;
             while (!surveyContinueButtonPressed)
             {
                 yield return new WaitForFixedUpdate();
