@@ -25,7 +25,7 @@ namespace GameMetricsApi
         private string playerId = "";
 
         public bool gameStarted { get; private set; }
-        internal string sessionKey { get; private set; } = "";
+        private string sessionKey = "";
         internal string game { get; }
 
         /// <summary>

@@ -190,11 +190,6 @@ namespace UnityEngine
                 .FirstOrDefault(b => b != null && b.enabled && b.interactable);
         }
 
-        public static GameObject Find(string name)
-        {
-            return objects.FirstOrDefault(o => o.name == name);
-        }
-
         internal static void Register(GameObject gameObject)
         {
             objects.Add(gameObject);

@@ -75,11 +75,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
@@ -202,11 +197,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return generator.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + value * (max - min);
         }
     }
 
