@@ -17,6 +17,7 @@ internal static class Program
             Application.platform = Enum.Parse<RuntimePlatform>(args[index + 1]);
         }
         Scenes.Register();
+        Application.quitting += () => Environment.Exit(0);
         EngineHost.SceneLoaded += name => Console.WriteLine("scene: " + name);
         EngineHost.LoadScene("TitleScreen");
 

@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// A game played through the host's scenes, against the metrics server stand-in on a free port:
 /// its own copy of Resources (settings pointing at that server) and its own data directory.
-/// Standard output (OpenURL, Quit) is captured in output.
+/// Standard output (OpenURL) is captured in output.
 /// </summary>
 public sealed class TestGame : IDisposable
 {

@@ -49,8 +49,12 @@ public class TitleScreenTests
 
         if (desktop)
         {
+            bool quit = false;
+            System.Action onQuit = () => quit = true;
+            Application.quitting += onQuit;
             TestGame.Click("Quit");
-            Assert.Contains("Application.Quit", game.output.ToString());
+            Application.quitting -= onQuit;
+            Assert.True(quit);
         }
     }
 }

@@ -108,9 +108,12 @@ namespace UnityEngine
             Console.WriteLine("Application.OpenURL: " + url);
         }
 
+        public static event Action quitting;
+
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
+            quitting?.Invoke();
         }
     }
 
