@@ -144,10 +144,9 @@ public class FocusGroupLevelController : PersonalityGameLevel
         }
         else
         {
-            // GetValues also includes Neutral, so this list can be longer than emotionButtons;
-            // only the first emotionButtons.Count shuffled entries get slots, and
-            // emotionButtons[emotion] below needs every chosen emotion to have a button.
-            List<Emotion> emotionVals = new List<Emotion>((Emotion[])Enum.GetValues(typeof(Emotion)));
+            // Only emotions that have a button are dealt slots, so emotionButtons[emotion] below
+            // finds every chosen emotion.
+            List<Emotion> emotionVals = new List<Emotion>(emotionButtons.keys);
             RandomUtils.ShuffleList(emotionVals);
 
             emotionButtonIndicesMap = new Dictionary<Emotion, int> { };
@@ -183,9 +182,8 @@ public class FocusGroupLevelController : PersonalityGameLevel
     {
         // Randomly pick a sequence and load all the face images.
         IList sequenceList = JsonMapper.ToObject(sequencesJson.text);
-        // Value is in [0,1], so the index is 0 to Count-1. With 4 sequences, 0.99 gives index 3.
-        // An empty sequence list leaves no valid index.
-        int seqNum = (int) (UnityEngine.Random.value * sequenceList.Count);
+        // The index is 0 to Count-1. An empty sequence list leaves no valid index.
+        int seqNum = UnityEngine.Random.Range(0, sequenceList.Count);
         IList sequence = (JsonData) sequenceList[seqNum];
         int[] imageIds = new int[sequence.Count];
         for (int i = 0; i < sequence.Count; i++)

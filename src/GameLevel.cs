@@ -100,11 +100,11 @@ public abstract class GameLevel : MonoBehaviour
         // The completion record and score are applied before upload, so the uploaded session
         // includes this level's result.
         SessionInfo.instance.RecordLevelCompleted(levelId);
+        // A null breakdown counts as an empty one.
+        levelScoreItems = levelScoreItems ?? new List<SessionInfo.LevelScoreItem>();
         SessionInfo.instance.currentLevelScoreItems = levelScoreItems;
 
         int levelScore = 0;
-        // levelScoreItems is iterated directly, so a null list throws here even though the doc
-        // comment allows null.
         foreach (SessionInfo.LevelScoreItem levelScoreItem in levelScoreItems)
         {
             levelScore += levelScoreItem.score;

@@ -170,8 +170,7 @@ public class IdentityLevelController : PersonalityGameLevel
 	{
 		// pick the sequence (group of images) to use
 		IList sequenceList = JsonMapper.ToObject(sequencesJson.text);
-		// Random.value can return 1, which would give an index equal to Count.
-		int seqNum = (int)(UnityEngine.Random.value * sequenceList.Count);
+		int seqNum = UnityEngine.Random.Range(0, sequenceList.Count);
 		IList sequence = (JsonData)sequenceList[seqNum];
 		int[] imageIds = new int[sequence.Count];
 		// two-step conversion from the JSON value to an int

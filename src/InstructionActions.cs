@@ -26,11 +26,11 @@ public abstract class InstructionActions : MonoBehaviour {
 	// a coroutine which can be yielded to wait for a certain keyboard key to be pressed
 	protected IEnumerator WaitForKeyboardKey(KeyCode key)
 	{
-		// Polled each fixed step; needs an InstructionController on the same object to release the
-		// wait.
+		// Polled each frame, as the key-down flag lasts one frame; needs an InstructionController on
+		// the same object to release the wait.
 		while (!Input.GetKeyDown(key))
 		{
-			yield return new WaitForFixedUpdate();
+			yield return null;
 		}
 
 		GetComponent<InstructionController> ().ContinueInstructions = true;

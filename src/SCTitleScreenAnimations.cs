@@ -231,8 +231,8 @@ public class SCTitleScreenAnimations : MonoBehaviour, ITitleLevelAnimations
                 // One lift light is added per session level, parented under the holder at unit
                 // scale.
                 var liftLight = Instantiate(liftLightPrefab, liftLightHolder.transform);
-                liftLight.transform.localPosition = new Vector3(liftLight.transform.position.x,
-                    liftLight.transform.position.y, 10);
+                liftLight.transform.localPosition = new Vector3(liftLight.transform.localPosition.x,
+                    liftLight.transform.localPosition.y, 10);
                 liftLight.transform.localScale = new Vector3(1f, 1f, 1f);
             }
 

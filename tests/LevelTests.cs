@@ -71,6 +71,22 @@ public class LevelTests
     }
 
     [Fact]
+    public void FocusGroupShufflesOnlyTheEmotionsThatHaveButtons()
+    {
+        using var game = new TestGame();
+        StartLevel("FocusGroupLevel");
+        var controller = TestGame.Find("FocusGroupLevel").GetComponent<FocusGroupLevelController>();
+        int neutral = controller.emotionButtons.keys.IndexOf(FocusGroupLevelController.Emotion.Neutral);
+        controller.emotionButtons.keys.RemoveAt(neutral);
+        controller.emotionButtons.values.RemoveAt(neutral);
+        EngineHost.Step();
+        for (int i = 0; i < 20; i++)
+        {
+            controller.ShuffleButtonPositions();
+        }
+    }
+
+    [Fact]
     public void IdentityAnswersOnReleaseOfThePressedButtonOnly()
     {
         using var game = new TestGame();

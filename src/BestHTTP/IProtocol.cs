@@ -54,7 +54,7 @@ namespace BestHTTP
 
     internal enum SOCKSAddressTypes
     {
-        IPV4 = 0,
+        IPV4 = 1,
         DomainName = 3,
         IPv6 = 4
     }
