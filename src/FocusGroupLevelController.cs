@@ -225,6 +225,7 @@ public class FocusGroupLevelController : PersonalityGameLevel
                     100, SessionInfo.instance.supportEmail);
             yield return StartCoroutine(errorDialog.DisplayMessage(errorMessage));
             yield return StartCoroutine(LevelUtils.ReturnToTitleScreen());
+            yield break;
         }
         
         // Starts from the authored layout with answer buttons disabled, so nothing can be pressed

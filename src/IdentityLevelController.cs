@@ -217,6 +217,7 @@ public class IdentityLevelController : PersonalityGameLevel
 			yield return StartCoroutine(errorDialog.DisplayMessage(errorMessage));
 
 			yield return StartCoroutine(LevelUtils.ReturnToTitleScreen());
+			yield break;
 		}
 
 		int j = 0;
