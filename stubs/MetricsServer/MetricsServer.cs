@@ -7,7 +7,6 @@ public class MetricsServer
 {
     private readonly HttpListener listener = new HttpListener();
     private readonly string directory;
-    private Task loop;
 
     public string Url { get; }
 
@@ -31,13 +30,13 @@ public class MetricsServer
     {
         Directory.CreateDirectory(Path.Combine(directory, "keys"));
         listener.Start();
-        loop = Task.Run(Loop);
+        Task.Run(Loop);
     }
 
     public void Stop()
     {
+        // Not waiting for the loop: a close that races its GetContextAsync can leave that wait pending for good.
         listener.Close();
-        loop?.Wait();
     }
 
     private async Task Loop()
